@@ -1,0 +1,7 @@
+namespace Cyrotor.Interfaces
+{
+    public interface ISetPropertyValue
+    {
+        void SetPropertyValue(string propertyName, object value);
+    }
+}
