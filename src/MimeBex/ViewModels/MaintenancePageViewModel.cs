@@ -116,7 +116,7 @@ namespace MimeBex.ViewModels {
                 }
             }
             Cyrotor.Services.Logger.EndContext(MimeBex.Services.st.MaintenancePage);
-
+            IsBusy = false;
         }
 
         private bool CanRefreshEligibleServices() {
