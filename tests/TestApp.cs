@@ -42,16 +42,35 @@ namespace MimeBex.Tests
         }
 
         /// <summary>
-        /// Starts the app as the phone does, with a fresh data folder holding the given settings.
+        /// Points the app at a fresh data folder holding the given settings.
         /// </summary>
-        public static PhoneHost Start(string settingsJson = null)
+        public static void UseNewDataFolder(string settingsJson = null)
         {
             var data = Directory.CreateTempSubdirectory().FullName;
             Environment.SetEnvironmentVariable("XDG_DATA_HOME", data);
             if (settingsJson != null)
                 File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(data, "MimeBex")).FullName, "AppSettings.json"), settingsJson);
+        }
+
+        /// <summary>
+        /// Starts the app as the phone does, in a fresh data folder.
+        /// </summary>
+        public static PhoneHost Start(string settingsJson = null)
+        {
+            UseNewDataFolder(settingsJson);
             var host = new PhoneHost();
             host.Start();
+            return host;
+        }
+
+        /// <summary>
+        /// Starts the app with the settings of user 7 and logs in.
+        /// </summary>
+        public static PhoneHost LogIn(string api = null)
+        {
+            var host = Start(Settings(api));
+            host.Do("type 1 4321");
+            host.Do("tap 2");
             return host;
         }
 
