@@ -20,14 +20,13 @@ IEnumerable<JsonObject> RowsOf(JsonNode sub, string list) => sub[list]!.AsArray(
     return copy;
 });
 
-int Store(string list, JsonNode data)
+void Store(string list, JsonNode data)
 {
     lock (stored)
     {
         if (!stored.TryGetValue(list, out var rows))
             stored[list] = rows = new List<JsonNode>();
         rows.Add(data);
-        return rows.Count;
     }
 }
 
