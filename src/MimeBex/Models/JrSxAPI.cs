@@ -54,22 +54,22 @@ namespace MimeBex.Models
             var jsonResponse = await RestService.PostByRouteREST("CIS_JrSx/Sub", listJrSxSub);
         }
 
-        public static async Task SubmitJrSxTimesheetAsync(List<JrSxTimesheet> listJrPx)
+        public static async Task SubmitJrSxTimesheetAsync(List<JrSxTimesheet> listJrSxTimesheet)
         {
             Logger.LogInfo("Performing SubmitJrSxTimesheetAsync (Posting timesheets)");
-            var jsonResponse = await RestService.PostByRouteREST("CIS_JrSx/Timesheet", listJrPx);
+            var jsonResponse = await RestService.PostByRouteREST("CIS_JrSx/Timesheet", listJrSxTimesheet);
         }
 
-        public static async Task SubmitJrSxMaterialAsync(List<JrSxMaterial> listJrIx)
+        public static async Task SubmitJrSxMaterialAsync(List<JrSxMaterial> listJrSxMaterial)
         {
             Logger.LogInfo("Performing SubmitJrSxMaterialAsync (Posting material)");
-            var jsonResponse = await RestService.PostByRouteREST("CIS_JrSx/Material", listJrIx);
+            var jsonResponse = await RestService.PostByRouteREST("CIS_JrSx/Material", listJrSxMaterial);
         }
 
-        public static async Task SubmitJrSxEquipmentAsync(List<JrSxEquipment> listJrCe)
+        public static async Task SubmitJrSxEquipmentAsync(List<JrSxEquipment> listJrSxEquipment)
         {
             Logger.LogInfo("Performing SubmitJrSxEquipmentAsync (Posting equipment)");
-            var jsonResponse = await RestService.PostByRouteREST("CIS_JrSx/Equipment", listJrCe);
+            var jsonResponse = await RestService.PostByRouteREST("CIS_JrSx/Equipment", listJrSxEquipment);
         }
 
         public static async Task SubmitJrSxMiscAsync(List<JrSxMisc> listJrMisc)
