@@ -41,7 +41,7 @@ namespace MimeBex.Models
         public static async Task SubmitJrSxServiceAsync(List<JrSxService> listJrService)
         {
             Logger.LogInfo("Performing SubmitJrSxServiceAsync");
-            var jsonResponse = await RestService.PostByRouteREST("CIS_JrSx/Service", listJrService);
+            await RestService.PostByRouteREST("CIS_JrSx/Service", listJrService);
         }
 
         /// <summary>
@@ -51,31 +51,31 @@ namespace MimeBex.Models
         public static async Task SubmitJrSxSubAsync(List<JrSxSub> listJrSxSub)
         {
             Logger.LogInfo("Performing SubmitJrSxSubAsync (Posting sub timesheets)");
-            var jsonResponse = await RestService.PostByRouteREST("CIS_JrSx/Sub", listJrSxSub);
+            await RestService.PostByRouteREST("CIS_JrSx/Sub", listJrSxSub);
         }
 
         public static async Task SubmitJrSxTimesheetAsync(List<JrSxTimesheet> listJrSxTimesheet)
         {
             Logger.LogInfo("Performing SubmitJrSxTimesheetAsync (Posting timesheets)");
-            var jsonResponse = await RestService.PostByRouteREST("CIS_JrSx/Timesheet", listJrSxTimesheet);
+            await RestService.PostByRouteREST("CIS_JrSx/Timesheet", listJrSxTimesheet);
         }
 
         public static async Task SubmitJrSxMaterialAsync(List<JrSxMaterial> listJrSxMaterial)
         {
             Logger.LogInfo("Performing SubmitJrSxMaterialAsync (Posting material)");
-            var jsonResponse = await RestService.PostByRouteREST("CIS_JrSx/Material", listJrSxMaterial);
+            await RestService.PostByRouteREST("CIS_JrSx/Material", listJrSxMaterial);
         }
 
         public static async Task SubmitJrSxEquipmentAsync(List<JrSxEquipment> listJrSxEquipment)
         {
             Logger.LogInfo("Performing SubmitJrSxEquipmentAsync (Posting equipment)");
-            var jsonResponse = await RestService.PostByRouteREST("CIS_JrSx/Equipment", listJrSxEquipment);
+            await RestService.PostByRouteREST("CIS_JrSx/Equipment", listJrSxEquipment);
         }
 
         public static async Task SubmitJrSxMiscAsync(List<JrSxMisc> listJrMisc)
         {
             Logger.LogInfo("Performing SubmitJrSxMiscAsync (Posting miscellaneous items)");
-            var jsonResponse = await RestService.PostByRouteREST("CIS_JrSx/Misc", listJrMisc);
+            await RestService.PostByRouteREST("CIS_JrSx/Misc", listJrMisc);
         }
     }
 }
