@@ -25,8 +25,7 @@ namespace MimeBex.Models
         public static async Task<JrSx> SelectJrSxAsync(long localJrID)
         {
             var db = DbService.GetAsyncConnection();
-            var listJrSx = new List<JrSx>();
-            listJrSx = await db.QueryAsync<JrSx>("SELECT * FROM JrSx WHERE LocalJrID = ?", localJrID);
+            var listJrSx = await db.QueryAsync<JrSx>("SELECT * FROM JrSx WHERE LocalJrID = ?", localJrID);
             if(listJrSx.Count>0)
             {
                 return listJrSx[0];
@@ -77,12 +76,11 @@ namespace MimeBex.Models
         public static async Task<JrSxService> SelectJrSxServiceAsync(long localJrID)
         {
             var db = DbService.GetAsyncConnection();
-            var listJrIndex = new List<JrSxService>();
             var strQuery = "SELECT * FROM JrSxService WHERE LocalJrID = ?";
-            listJrIndex = await db.QueryAsync<JrSxService>(strQuery, localJrID);
-            if (listJrIndex.Count > 0)
+            var listJrSxService = await db.QueryAsync<JrSxService>(strQuery, localJrID);
+            if (listJrSxService.Count > 0)
             {
-                return listJrIndex[0];
+                return listJrSxService[0];
             }
             return null;
         }
