@@ -45,8 +45,7 @@ namespace MimeBex.ViewModels {
         /// so callers can skip work when offline.
         /// </summary>
         private async System.Threading.Tasks.Task<bool> VerifyConnectivity(bool msgOnFailOnly = true) {
-            ConCheck cc = new ConCheck();
-            cc = await ConCheck.DoFullConnectivityCheckAsync(App.AS.UserID, "");
+            ConCheck cc = await ConCheck.DoFullConnectivityCheckAsync(App.AS.UserID, "");
             if (cc.result == false | msgOnFailOnly == false) {
                 // The configured API is appended so the user can see which endpoint was tested.
                 string verOpt = "\r\n\r\nUsing " + App.AS.API;
